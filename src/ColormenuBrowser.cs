@@ -45,7 +45,7 @@ public class ColormenuBrowser : MonoBehaviour
 
     private bool enable1;
 
-	private Material[] mat1;
+	public Material[] mat1;
 
 	private object sw;
 
@@ -67,6 +67,7 @@ public class ColormenuBrowser : MonoBehaviour
         // Only five swatches are listed, so oracal needs at least five textures. Labels come from
         // the first seven codes via i%7.
         n = 5;
+        m1 = mat1.Length;
         for (int i = 0; i < n; i++)
         {
             GUIContent gUIContent = new GUIContent(numbersColors[i%7], oracal[i]);

@@ -154,28 +154,31 @@ public class introAnim : MonoBehaviour
         transform.eulerAngles = localEulerAngles;
 
         float currHeight = Mathf.SmoothStep(_height, mctpy, lerp);
-        RuntimeServices.SetProperty(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(mc,"transform"),"localPosition"), "y", currHeight);
+        object localPosition = UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(mc,"transform"),"localPosition");
+        RuntimeServices.SetProperty(localPosition, "y", currHeight);
         UnityRuntimeServices.PropagateValueTypeChanges(
             new UnityRuntimeServices.ValueTypeChange[]{
-                new UnityRuntimeServices.MemberValueTypeChange(UnityRuntimeServices.GetProperty(mc, "transform"), "localPosition", UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(mc, "transform"), "localPosition")), 
+                new UnityRuntimeServices.MemberValueTypeChange(UnityRuntimeServices.GetProperty(mc, "transform"), "localPosition", localPosition), 
                 new UnityRuntimeServices.MemberValueTypeChange(mc, "transform", UnityRuntimeServices.GetProperty(mc, "transform"))});
                 
         // The start distance takes the end z's sign, so the camera never crosses the rig's centre
         // on the way.
         if (mctpz > 0) {
             float currDistance = Mathf.SmoothStep(_distance, mctpz, lerp);
-            RuntimeServices.SetProperty(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(mc,"transform"),"localPosition"), "z", currDistance);
+            localPosition = UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(mc,"transform"),"localPosition");
+            RuntimeServices.SetProperty(localPosition, "z", currDistance);
             UnityRuntimeServices.PropagateValueTypeChanges(
                 new UnityRuntimeServices.ValueTypeChange[]{
-                    new UnityRuntimeServices.MemberValueTypeChange(UnityRuntimeServices.GetProperty(mc, "transform"), "localPosition", UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(mc, "transform"), "localPosition")), 
+                    new UnityRuntimeServices.MemberValueTypeChange(UnityRuntimeServices.GetProperty(mc, "transform"), "localPosition", localPosition), 
                     new UnityRuntimeServices.MemberValueTypeChange(mc, "transform", UnityRuntimeServices.GetProperty(mc, "transform"))});
         }
         else {
             float currDistance = Mathf.SmoothStep(-_distance, mctpz, lerp);
-            RuntimeServices.SetProperty(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(mc,"transform"),"localPosition"), "z", currDistance);
+            localPosition = UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(mc,"transform"),"localPosition");
+            RuntimeServices.SetProperty(localPosition, "z", currDistance);
             UnityRuntimeServices.PropagateValueTypeChanges(
                 new UnityRuntimeServices.ValueTypeChange[]{
-                    new UnityRuntimeServices.MemberValueTypeChange(UnityRuntimeServices.GetProperty(mc, "transform"), "localPosition", UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(mc, "transform"), "localPosition")), 
+                    new UnityRuntimeServices.MemberValueTypeChange(UnityRuntimeServices.GetProperty(mc, "transform"), "localPosition", localPosition), 
                     new UnityRuntimeServices.MemberValueTypeChange(mc, "transform", UnityRuntimeServices.GetProperty(mc, "transform"))});
         }
         // Keeps the camera pointed at the rig while its local spot changes.
