@@ -14,7 +14,7 @@ namespace UnityEngine
 		/// <summary>Host settings: the folder http(s) URLs are read from, and the player preferences file.</summary>
 		public static string webFolder = "web", prefsFile = "PlayerPrefs.txt";
 
-		public const float timeStep = 0.02f;
+		private const float timeStep = 0.02f;
 
 		/// <summary>The last frame's record: GUI controls, lines (GL and debug), and all that was printed.</summary>
 		public static readonly List<Drawn> drawn = new List<Drawn>();
