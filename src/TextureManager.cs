@@ -138,7 +138,8 @@ public class TextureManager : MonoBehaviour
 
 	public virtual void OnLevelWasLoaded()
 	{
-		rotator_script = GameObject.Find("rotator").GetComponent("ObjectRotator");
+		GameObject rotator = GameObject.Find("rotator");
+		rotator_script = rotator ? rotator.GetComponent("ObjectRotator") : null;
 		if (Application.loadedLevel == 0)
 		{
 			return;
@@ -368,6 +369,14 @@ public class TextureManager : MonoBehaviour
 			newImgWWW = new WWW(newImageUrl);
 			downloading = true;
 			yield return newImgWWW;
+			// A failed download leaves the targets and the preferences as they were and closes the
+			// request.
+			if (newImgWWW.error != null)
+			{
+				downloading = false;
+				requestInProgress = false;
+				yield break;
+			}
 			float th = newImgWWW.texture.height;
 			float tw = newImgWWW.texture.width;
 			// Square roots keep the product of the two scale factors at 1, so the area stays the
@@ -395,8 +404,8 @@ public class TextureManager : MonoBehaviour
 			// into the floor and wall palettes.
 			string prefValue = RuntimeServices.op_Addition("0;", imgName);
 			SetPreferences(prefKey, prefValue);
-			// The flag is cleared only on this path, so until it runs getCustomTexture ignores new
-			// requests.
+			// The flag is cleared only when the download ends, so until then getCustomTexture ignores
+			// new requests.
 			requestInProgress = false;
 		}
 	}
@@ -417,7 +426,10 @@ public class TextureManager : MonoBehaviour
 
 	public virtual void SaveEdits()
 	{
-		Debug.Log(RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", "SavePref; key = ", Preferences[0]), " val = "), Preferences[1]));
+		if (Preferences.length > 0)
+		{
+			Debug.Log(RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", "SavePref; key = ", Preferences[0]), " val = "), Preferences[1]));
+		}
 		int length = Preferences.length;
 		// Later pairs for the same key overwrite earlier ones, so the last choice for a material
 		// is the one saved.

@@ -37,9 +37,9 @@ public class introAnim : MonoBehaviour
     float startTime = -100;
     /// <summary>
     /// Caches the camera before any intro call; OnLevelWasLoaded runs intro, which reads mc at
-    /// once, so a load before Start finds mc unset.
+    /// once, and can come before Start while this script is off, so it is cached on Awake.
     /// </summary>
-    public virtual void Start()
+    public virtual void Awake()
     {
         mc = GameObject.Find("Main Camera");
     }

@@ -30,8 +30,9 @@ public class rescaleTest : MonoBehaviour
             // Needs plane111 with a Bendmod2 that has meshscale; without them the call fails.
             go = GameObject.Find("plane111");
             UnityRuntimeServices.Invoke(go.GetComponent("Bendmod2"), "meshscale", new object[] {imgratio}, typeof(MonoBehaviour));
-            Component o = GameObject.Find("rotator").GetComponent("ObjectRotator");
-            // The rotator is optional, but a missing rotator object throws before this check.
+            GameObject rotator = GameObject.Find("rotator");
+            Component o = rotator ? rotator.GetComponent("ObjectRotator") : null;
+            // The rotator is optional.
             if (o)
                 UnityRuntimeServices.Invoke(o, "setRatio", new object[] {imgratio}, typeof(MonoBehaviour));
         }

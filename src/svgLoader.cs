@@ -77,6 +77,7 @@ using UnityScript.Lang;
 	    }
 		// An array holding one null element means init gets a single null argument.
 		UnityRuntimeServices.Invoke(wireScript, "init", new object[1], typeof(MonoBehaviour));
+	wireMode = false;
 			for (var n = 0; n < svg.length; n++) {
 		 	Destroy((Object)svg[n]);
 		 	}

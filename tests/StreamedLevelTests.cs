@@ -70,6 +70,15 @@ public class StreamedLevelTests : EngineTest
 		ClickOn(d => d.image == "loading");
 		Assert.Contains("page: requestTexture(Manager)", Host.log);
 
+		// A failed download changes nothing and closes the request, so the page can be asked again.
+		GameObject.Find("Manager").SendMessage("takeTexture", "missing.png");
+		Host.Frame();
+		Assert.Equal("canvas", FirstMaterial("picture").mainTexture.name);
+		Assert.DoesNotContain(Host.log, l => l.StartsWith("SetPref"));
+		Host.log.Clear();
+		ClickOn(d => d.image == "loading");
+		Assert.Contains("page: requestTexture(Manager)", Host.log);
+
 		Png(Path.Combine(Application.dataPath, "user_textures", "upload", "photo.png"), 400, 100);
 		GameObject.Find("Manager").SendMessage("takeTexture", "photo.png");
 		Host.Frame();
@@ -82,6 +91,11 @@ public class StreamedLevelTests : EngineTest
 	public void Saved_edits_come_back_with_load_edits_on_a_fresh_visit()
 	{
 		Room(false);
+		// Saving before any choice saves what there is.
+		ClickOn(d => d.image == "save");
+		Assert.DoesNotContain(Host.log, l => l.Contains("Exception"));
+		Assert.True(File.Exists(Host.prefsFile));
+
 		MouseDown("floor");
 		ClickOn(d => d.image == "floor2");
 		ClickOn(d => d.image == "save");
@@ -125,7 +139,7 @@ public class StreamedLevelTests : EngineTest
 			Props.Add<DontDestroy>(camera.gameObject);
 			GameObject m = new GameObject("Manager");
 			Props.Add<SceneLoader>(m);
-			Props.Add<introAnim>(m);
+			Props.Add<introAnim>(m).enabled = false;
 		});
 		Host.AddLevel("curved_counter", () =>
 		{
@@ -136,6 +150,8 @@ public class StreamedLevelTests : EngineTest
 		Load(0);
 		Transform camera = orbit.transform;
 
+		// As SceneLoader does, the intro is switched on in the frame that asks for the load, so the load comes before its Start.
+		((introAnim)GameObject.Find("Manager").GetComponent(typeof(introAnim))).enabled = true;
 		// Halfway through animTime the camera is halfway from _height and _distance to the view point's spot.
 		Load(1, 31);
 		Assert.Equal(Mathf.SmoothStep(3.5f, 0f, 0.5f), camera.localPosition.y, 2);
