@@ -48,7 +48,7 @@ public class BrBounds : MonoBehaviour
     public virtual void Start()
     {
 		// Needs an object named "Main Camera" with a BoundBox on it, or Start throws.
-		camerabbox = (BoundBox)(object)GameObject.Find("Main Camera").GetComponent(typeof(BoundBox));
+		camerabbox = GameObject.Find("Main Camera").GetComponent(typeof(BoundBox));
         corners = new Array();
         alpha = transform.rotation.eulerAngles.y;
         // Yaw is set to zero before measuring, so the axis-aligned bounds come from the unrotated

@@ -271,7 +271,7 @@ public class TextureManager : MonoBehaviour
 
 	public virtual void select(GameObject sel)
 	{
-		if ((bool)selectedObject)
+		if (selectedObject)
 		{
 			UnityRuntimeServices.Invoke(selectedObject.GetComponent("highlight"), "unhighlight", new object[0], typeof(MonoBehaviour));
 		}
@@ -284,7 +284,7 @@ public class TextureManager : MonoBehaviour
 		string tex = null;
 		foreach (GameObject o in selectableObjects)
 		{
-			if ((bool)o.renderer)
+			if (o.renderer)
 			{
 				Material[] mats = o.renderer.materials;
 				int matscount = mats.Length;
@@ -333,7 +333,7 @@ public class TextureManager : MonoBehaviour
 	{
 		// Texture requests are refused while the screenshot grabber reports an upload, so the page
 		// handles one exchange at a time.
-		if ((bool)screenshotgrabber && RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(screenshotgrabber, "uploading")))
+		if (screenshotgrabber && RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(screenshotgrabber, "uploading")))
 		{
 			return;
 		}
@@ -387,7 +387,7 @@ public class TextureManager : MonoBehaviour
 			{
 				imgratio
 			}, typeof(MonoBehaviour));
-			if ((bool)rotator_script)
+			if (rotator_script)
 			{
 				UnityRuntimeServices.Invoke(rotator_script, "setRatio", new object[1]
 				{

@@ -16,7 +16,7 @@ public class ToggleWireframe : MonoBehaviour
 	public virtual void Start()
 	{
 		// The parent must carry an svgLoader.
-		mainScript = (svgLoader)(object)transform.parent.gameObject.GetComponent(typeof(svgLoader));
+		mainScript = transform.parent.gameObject.GetComponent(typeof(svgLoader));
 	}
 	
 	public virtual void OnMouseDown()

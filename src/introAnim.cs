@@ -56,8 +56,8 @@ public class introAnim : MonoBehaviour
         ((MonoBehaviour)UnityRuntimeServices.Invoke(mc, "GetComponent", new object[] {typeof(Cameraorbit)}, typeof(MonoBehaviour))).enabled = false; //禁用mc上的轨道脚本
         // Clearing the flag lets Update run the animation again after each level load.
         initFlag = false;
-        vp = (GameObject)GameObject.Find("viewPoint");
-        if ((bool)vp) {
+        vp = GameObject.Find("viewPoint");
+        if (vp) {
             float px = vp.transform.position.x; //viewpoint的坐标
             float py = vp.transform.position.y;
             float pz = vp.transform.position.z;
@@ -128,7 +128,7 @@ public class introAnim : MonoBehaviour
         if (initFlag) return;
         // Runs from 0 to just past 1 over animTime seconds; an animTime of zero makes the first
         // value infinite, which ends the animation at once.
-        float lerp = ((float)Time.time - (float)startTime) / (float) animTime;
+        float lerp = (Time.time - startTime) / animTime;
         if (lerp > 1) {
             initFlag = true;
             // Hands the orbit the straight-line rig-to-camera distance from the end pose, e.g. y 3

@@ -17,8 +17,8 @@ using UnityScript.Lang;
 	string hellostr = "abnd";
 
 	public void Awake () {
-	importer =  GetComponent("svgImporter") as svgImporter;
-	wireScript = wireCamera.GetComponent("drawWires") as drawWires;
+	importer =  GetComponent("svgImporter");
+	wireScript = wireCamera.GetComponent("drawWires");
 	loadingstr = new string[2];
 	infostr = new string[2];
 	loadingstr[0] = "loading";
