@@ -54,12 +54,11 @@ public class BrBounds : MonoBehaviour
         // Yaw is set to zero before measuring, so the axis-aligned bounds come from the unrotated
         // pose. The saved yaw in alpha is put back below. Only yaw is undone; x and z tilt stay in
         // the measured size.
-        int y = 0;
-        Quaternion x = transform.rotation;
-        Vector3 vector = x.eulerAngles;
-        float single = (vector.y = y);
-        Vector3 vector1 = (x.eulerAngles = vector);
-        Quaternion quaternion = (transform.rotation = x);
+        Quaternion rotation = transform.rotation;
+        Vector3 eulerAngles = rotation.eulerAngles;
+        eulerAngles.y = 0;
+        rotation.eulerAngles = eulerAngles;
+        transform.rotation = rotation;
         if (colliderBased)
         {
             // With colliderBased on (the default), a Collider is required.
@@ -70,8 +69,7 @@ public class BrBounds : MonoBehaviour
         {
 			// Starts at the pivot with zero size, so the pivot always lies inside the box.
 			bound = new Bounds(transform.position, Vector3.zero);
-            Array array = null;			
-			array = (Array)(System.Array)GetComponentsInChildren(typeof(MeshFilter));
+			Array array = (Array)(System.Array)GetComponentsInChildren(typeof(MeshFilter));
 			Debug.Log(RuntimeServices.op_Addition("renderers", array.length));
 			System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(array);
 			while (enumerator.MoveNext())
@@ -87,12 +85,11 @@ public class BrBounds : MonoBehaviour
                 UnityRuntimeServices.Update(enumerator, meshFilter);
 			}
         }
-        float single1 = alpha;
-        Quaternion quaternion1 = transform.rotation;
-        Vector3 vector2 = quaternion1.eulerAngles;
-        float single2 = (vector2.y = single1);
-        Vector3 vector3 = (quaternion1.eulerAngles = vector2);
-        Quaternion quaternion2 = (transform.rotation = quaternion1);
+        rotation = transform.rotation;
+        eulerAngles = rotation.eulerAngles;
+        eulerAngles.y = alpha;
+        rotation.eulerAngles = eulerAngles;
+        transform.rotation = rotation;
         // Turns the extent offsets by the saved yaw about world up. With alpha 90 and extents
         // (1,1,2), the topFrontRight offset (1,1,2) becomes (2,1,-1).
         quat = Quaternion.AngleAxis(alpha, Vector3.up);
@@ -103,7 +100,6 @@ public class BrBounds : MonoBehaviour
     /// </summary>
     public virtual void UpdateCorners()
     {
-        Vector3 vector3 = new Vector3();
         Vector3 center = bound.center;
         corners = new Array();
         topFrontRight = center + quat * Vector3.Scale(bound.extents, new Vector3(1f, 1f, 1f));

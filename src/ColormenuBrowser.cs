@@ -70,8 +70,7 @@ public class ColormenuBrowser : MonoBehaviour
         m1 = mat1.Length;
         for (int i = 0; i < n; i++)
         {
-            GUIContent gUIContent = new GUIContent(numbersColors[i%7], oracal[i]);
-            array.Push(gUIContent);
+            array.Push(new GUIContent(numbersColors[i%7], oracal[i]));
         }
         colorSelector = (GUIContent[])array.ToBuiltin(typeof(GUIContent));
     }

@@ -15,11 +15,9 @@ public class MultiMatSwap : MonoBehaviour
     {
 		// Each source material takes the shader and properties of the target at the same index.
 		// targetMaterial must be at least as long.
-		int length = sourceMaterials.Length;
-		for (int i = 0; i < length; i++)
+		for (int i = 0; i < sourceMaterials.Length; i++)
 		{
-			Shader shader = targetMaterial[i].shader;
-			sourceMaterials[i].shader = shader;
+			sourceMaterials[i].shader = targetMaterial[i].shader;
 			sourceMaterials[i].CopyPropertiesFromMaterial(targetMaterial[i]);
 		}		
     }

@@ -24,6 +24,5 @@ public class Outline
         // The stored array is the caller's own, so later changes to it show in vertices but not in
         // the mesh.
         wireMesh.vertices = vert;
-        return;
     }
 }

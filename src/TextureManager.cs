@@ -151,14 +151,12 @@ public class TextureManager : MonoBehaviour
 		selectableObjects = (GameObject[])new Array(GameObject.FindGameObjectsWithTag("graphic")).Concat(new Array(selectableObjects)).ToBuiltin(typeof(GameObject));
 		selectableObjects = (GameObject[])new Array(GameObject.FindGameObjectsWithTag("wrapped")).Concat(new Array(selectableObjects)).ToBuiltin(typeof(GameObject));
 		Debug.Log(RuntimeServices.op_Addition("selectableObjects", selectableObjects[0].name));
-		GameObject[] array = selectableObjects;
-		foreach (GameObject obj in array)
+		foreach (GameObject obj in selectableObjects)
 		{
-			Component component;
 			// Every selectable object gets a highlight component that starts disabled and shares
 			// this manager's settings; toggleSelectionMode later enables them.
 			obj.AddComponent("highlight");
-			component = obj.GetComponent("highlight");
+			Component component = obj.GetComponent("highlight");
 			RuntimeServices.SetProperty(component, "enabled", false);
 			RuntimeServices.SetProperty(component, "highlightColor", highlightColor);
 			RuntimeServices.SetProperty(component, "highlightShader", highlightShader);
@@ -198,8 +196,7 @@ public class TextureManager : MonoBehaviour
 			ifl = true;
 			yield return StartCoroutine_Auto(GetPreferences(Application.loadedLevel));
 		}
-		GameObject[] array = selectableObjects;
-		foreach (GameObject obj in array)
+		foreach (GameObject obj in selectableObjects)
 		{
 			Component component = obj.GetComponent("highlight");
 			UnityRuntimeServices.Invoke(component, "assortTextures", new object[0], typeof(MonoBehaviour));
@@ -215,14 +212,12 @@ public class TextureManager : MonoBehaviour
 		{
 			return;
 		}
-		int num = Screen.width;
-		int num2 = Screen.height;
 		if (downloading)
 		{
 			downloadingInfo = GUI.Window(2, downloadingInfo, DoMyWindow, RuntimeServices.op_Addition(The_texture[lang], loadedImgName));
 			// The window rectangle is reset every frame, which keeps the progress window centred
 			// at 500x60.
-			downloadingInfo = new Rect(num / 2 - 250, num2 / 2 - 30, 500, 60);
+			downloadingInfo = new Rect(Screen.width / 2 - 250, Screen.height / 2 - 30, 500, 60);
 		}
 		if (!autosave)
 		{
@@ -280,8 +275,6 @@ public class TextureManager : MonoBehaviour
 
 	public virtual IEnumerator GetPreferences(int lev)
 	{
-		string nam = null;
-		string tex = null;
 		foreach (GameObject o in selectableObjects)
 		{
 			if (o.renderer)
@@ -292,12 +285,12 @@ public class TextureManager : MonoBehaviour
 				{
 					// Materials are matched by their index on the renderer, so changing material
 					// order on an object would mismatch saved choices.
-					nam = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(lev.ToString(), ";"), o.name), ";"), i.ToString());
+					string nam = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(lev.ToString(), ";"), o.name), ";"), i.ToString());
 					if (!PlayerPrefs.HasKey(nam))
 					{
 						continue;
 					}
-					tex = PlayerPrefs.GetString(nam);
+					string tex = PlayerPrefs.GetString(nam);
 					Debug.Log(RuntimeServices.op_Addition("prefs", tex));
 					string[] array = tex.Split(';');
 					string text = array[0];
@@ -458,8 +451,7 @@ public class TextureManager : MonoBehaviour
 		// i1 flips between 0 and 1 along with each toggle.
 		i1++;
 		i1 %= 2;
-		GameObject[] array = selectableObjects;
-		foreach (GameObject obj in array)
+		foreach (GameObject obj in selectableObjects)
 		{
 			Component component = obj.GetComponent("highlight");
 			if (idle && RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(component, "selected")))

@@ -83,10 +83,8 @@ public class drawWires : MonoBehaviour
     	}
     	else
     	{
-    		drawWires drawWire1 = this;
 			// The array is copied, so later changes to the caller's array don't affect drawing.
-			object svgobjects1 = svgobjects.Clone();
-    		drawWire1.svgObj = (GameObject[])svgobjects1;
+    		svgObj = (GameObject[])svgobjects.Clone();
     		int len = svgobjects.Length;
 			outlineObj = new Array[len];
     		outlineCol = new Color[len];
@@ -96,8 +94,7 @@ public class drawWires : MonoBehaviour
     			// Vertices are captured here, so later mesh edits aren't drawn. Each object needs
     			// a MeshFilter and an "outline" component with a color.
     			outlineObj[i] = (Array)(System.Array)((MeshFilter)svgobjects[i].GetComponent(typeof(MeshFilter))).mesh.vertices;
-				Color color1 = (Color)UnityRuntimeServices.GetProperty(svgobjects[i].GetComponent("outline"), "color");
-    			outlineCol[i] = color1;
+    			outlineCol[i] = (Color)UnityRuntimeServices.GetProperty(svgobjects[i].GetComponent("outline"), "color");
     		}
     	}
     }

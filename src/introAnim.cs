@@ -69,9 +69,8 @@ public class introAnim : MonoBehaviour
                 new UnityRuntimeServices.ValueTypeChange[] {
                 new UnityRuntimeServices.MemberValueTypeChange(mc, "transform",
                     UnityRuntimeServices.GetProperty(mc, "transform"))});  //让mc先运动到Pos(原轨道中的default位置)
-            float tvpy = py;
             Vector3 tvp = transform.position;
-            tvp.y = tvpy;
+            tvp.y = py;
             transform.position = tvp; //调整坐标到viewpoint高度
             
             Vector3 thp = vp.transform.position;
@@ -101,11 +100,10 @@ public class introAnim : MonoBehaviour
             targetRotation= Quaternion.LookRotation((Vector3)u_1).eulerAngles.y;
 
             transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x, targetRotation, transform.rotation.eulerAngles.z);
-        Transform tt = transform;
         // Parenting the camera to this rig lets Update orbit it by turning the rig alone; the
         // local y and z read next are the camera's spot relative to the rig and are the
         // animation's end values.
-        RuntimeServices.SetProperty(UnityRuntimeServices.GetProperty(mc,"transform"), "parent", tt);
+        RuntimeServices.SetProperty(UnityRuntimeServices.GetProperty(mc,"transform"), "parent", transform);
         UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[]{new UnityRuntimeServices.MemberValueTypeChange(mc, "transform", UnityRuntimeServices.GetProperty(mc, "transform"))});
         
 
@@ -141,9 +139,8 @@ public class introAnim : MonoBehaviour
             ((MonoBehaviour)UnityRuntimeServices.Invoke(mc, "GetComponent", new object[] {typeof(Cameraorbit)}, typeof(MonoBehaviour))).enabled = true;
             // Tells the hosting page to show its panel once the camera is under orbit control.
             Application.ExternalCall("ShowDiv", new object[] {"0"});
-           GameObject b = null;
             // Unparents the camera so turning the rig no longer moves it.
-            RuntimeServices.SetProperty(UnityRuntimeServices.GetProperty(mc,"transform"), "parent", b);
+            RuntimeServices.SetProperty(UnityRuntimeServices.GetProperty(mc,"transform"), "parent", null);
             UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[]{new UnityRuntimeServices.MemberValueTypeChange(mc, "transform", UnityRuntimeServices.GetProperty(mc, "transform"))});
             //断开绑定
             return;
