@@ -69,9 +69,9 @@ public class BrBounds : MonoBehaviour
         {
 			// Starts at the pivot with zero size, so the pivot always lies inside the box.
 			bound = new Bounds(transform.position, Vector3.zero);
-			Array array = (Array)(System.Array)GetComponentsInChildren(typeof(MeshFilter));
-			Debug.Log(RuntimeServices.op_Addition("renderers", array.length));
-			System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(array);
+			Array meshFilters = (Array)(System.Array)GetComponentsInChildren(typeof(MeshFilter));
+			Debug.Log(RuntimeServices.op_Addition("renderers", meshFilters.length));
+			System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(meshFilters);
 			while (enumerator.MoveNext())
 			{
                 object obj = enumerator.Current;
@@ -102,7 +102,7 @@ public class BrBounds : MonoBehaviour
     {
         Vector3 center = bound.center;
         corners = new Array();
-        topFrontRight = center + quat * Vector3.Scale(bound.extents, new Vector3(1f, 1f, 1f));
+        topFrontRight = center + quat * Vector3.Scale(bound.extents, Vector3.one);
         corners.Push(topFrontRight);
         topFrontLeft = center + quat * Vector3.Scale(bound.extents, new Vector3(-1f, 1f, 1f));
         corners.Push(topFrontLeft);

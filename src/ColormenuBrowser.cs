@@ -61,7 +61,7 @@ public class ColormenuBrowser : MonoBehaviour
 		// Screen size is read once, so the menu stays where it is after a resize.
 		sw = Screen.width;
 		sh = Screen.height;		
-        Array array = new Array();
+        Array swatches = new Array();
 		string[] numbersColors = {"010","019","020","021","022","023", "025", "026", "030", "031"};
         n = oracal.Length;
         // Only five swatches are listed, so oracal needs at least five textures. Labels come from
@@ -70,9 +70,9 @@ public class ColormenuBrowser : MonoBehaviour
         m1 = mat1.Length;
         for (int i = 0; i < n; i++)
         {
-            array.Push(new GUIContent(numbersColors[i%7], oracal[i]));
+            swatches.Push(new GUIContent(numbersColors[i%7], oracal[i]));
         }
-        colorSelector = (GUIContent[])array.ToBuiltin(typeof(GUIContent));
+        colorSelector = (GUIContent[])swatches.ToBuiltin(typeof(GUIContent));
     }
 	
     public virtual void OnGUI()

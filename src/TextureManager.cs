@@ -292,11 +292,11 @@ public class TextureManager : MonoBehaviour
 					}
 					string tex = PlayerPrefs.GetString(nam);
 					Debug.Log(RuntimeServices.op_Addition("prefs", tex));
-					string[] array = tex.Split(';');
-					string text = array[0];
-					if (text == "0")
+					string[] fields = tex.Split(';');
+					string kind = fields[0];
+					if (kind == "0")
 					{
-						loadedImgName = array[1];
+						loadedImgName = fields[1];
 						newImgWWW = new WWW(RuntimeServices.op_Addition(RuntimeServices.op_Addition(adp, "/user_textures/upload/"), loadedImgName));
 						downloading = true;
 						yield return newImgWWW;
@@ -308,14 +308,14 @@ public class TextureManager : MonoBehaviour
 							mats[i].mainTextureScale = Vector2.one;
 						}
 					}
-					else if (text == "1")
+					else if (kind == "1")
 					{
-						Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(o.name, " floor "), array[1]));
-						mats[i].mainTexture = floorpalette[UnityBuiltins.parseInt(array[1])];
+						Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(o.name, " floor "), fields[1]));
+						mats[i].mainTexture = floorpalette[UnityBuiltins.parseInt(fields[1])];
 					}
-					else if (text == "2")
+					else if (kind == "2")
 					{
-						mats[i].mainTexture = wallpalette[UnityBuiltins.parseInt(array[1])];
+						mats[i].mainTexture = wallpalette[UnityBuiltins.parseInt(fields[1])];
 					}
 				}
 			}
@@ -428,18 +428,18 @@ public class TextureManager : MonoBehaviour
 		// is the one saved.
 		for (int i = 0; i < length; i += 2)
 		{
-			object index = Preferences[i];
-			if (!(index is string))
+			object storedKey = Preferences[i];
+			if (!(storedKey is string))
 			{
-				index = RuntimeServices.Coerce(index, typeof(string));
+				storedKey = RuntimeServices.Coerce(storedKey, typeof(string));
 			}
-			string key = (string)index;
-			object index2 = Preferences[i + 1];
-			if (!(index2 is string))
+			string key = (string)storedKey;
+			object storedValue = Preferences[i + 1];
+			if (!(storedValue is string))
 			{
-				index2 = RuntimeServices.Coerce(index2, typeof(string));
+				storedValue = RuntimeServices.Coerce(storedValue, typeof(string));
 			}
-			string value = (string)index2;
+			string value = (string)storedValue;
 			PlayerPrefs.SetString(key, value);
 		}
 		PlayerPrefs.Save();

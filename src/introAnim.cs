@@ -82,11 +82,11 @@ public class introAnim : MonoBehaviour
                         UnityRuntimeServices.GetProperty(mc, "transform"))});   //让mc到达viewpoint位置
                         // Throws if viewPoint has no passParams component; a param of zero leaves
                         // the orbit's distanceMin as it was.
-                        float num1 = ((passParams)vp.GetComponent(typeof(passParams))).param; 
-                        if (num1 != 0) 
+                        float minDistance = ((passParams)vp.GetComponent(typeof(passParams))).param; 
+                        if (minDistance != 0) 
                         {
                             RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(mc, "GetComponent", new object[] {typeof(Cameraorbit)}, typeof(MonoBehaviour)), 
-                            "distanceMin", num1);
+                            "distanceMin", minDistance);
                         }
 
         }
@@ -95,9 +95,9 @@ public class introAnim : MonoBehaviour
         
         // Yaw that faces this rig from the camera's spot at the view point; the rig is turned to
         // it, so the swing ends facing the same way.
-        var u_1 = RuntimeServices.InvokeBinaryOperator("op_Subtraction", transform.position, 
+        var toRig = RuntimeServices.InvokeBinaryOperator("op_Subtraction", transform.position, 
             UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(mc,"transform"), "position"));
-            targetRotation= Quaternion.LookRotation((Vector3)u_1).eulerAngles.y;
+            targetRotation= Quaternion.LookRotation((Vector3)toRig).eulerAngles.y;
 
             transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x, targetRotation, transform.rotation.eulerAngles.z);
         // Parenting the camera to this rig lets Update orbit it by turning the rig alone; the
