@@ -95,14 +95,14 @@ namespace UnityEngine
 
 		public float progress { get { return 1f; } }
 
-		/// <summary>Width and height come from a PNG header; anything else, a failed download too, gives 8 by 8.</summary>
+		/// <summary>Width and height come from a PNG header; anything else gives 8 by 8.</summary>
 		public Texture2D texture
 		{
 			get
 			{
-				if (image == null)
+				if (image == null && bytes != null)
 				{
-					bool png = bytes != null && bytes.Length >= 24 && Encoding.ASCII.GetString(bytes, 1, 3) == "PNG";
+					bool png = bytes.Length >= 24 && Encoding.ASCII.GetString(bytes, 1, 3) == "PNG";
 					image = png ? new Texture2D(BigEndian(16), BigEndian(20)) : new Texture2D(8, 8);
 					image.name = Path.GetFileNameWithoutExtension(url);
 				}
